@@ -136,7 +136,7 @@ namespace Bradevex
                 }
                 else
                 {
-                    return "https://disqus.com/embed/comments/?base=default&f=fitness-club&t_i=1206%20http%3A%2F%2Ffitnessclub.example%2F%3Fp%3D1206" + $"&t_u={url}" + "&s_o=default#version=764be64b45588e3d4124c2234e67fa3c";
+                    return $"https://disqus.com/embed/comments/?base=default&f=fitness-club&t_i={id}%20http%3A%2F%2Ffitnessclub.example%2F%3Fp%3D{id}" + $"&t_u={url}" + "&s_o=default#version=764be64b45588e3d4124c2234e67fa3c";
                 }
             }
         }
