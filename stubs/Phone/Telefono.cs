@@ -37,8 +37,9 @@ namespace Bradevex
 
         static Telefono()
         {
-            Device.PlatformServices = new Piattaforma();
-            DependencyService.RegisterSingleton<ISystemResourcesProvider>(new Piattaforma());
+            var piattaforma = new Piattaforma();
+            Device.PlatformServices = piattaforma;
+            DependencyService.RegisterSingleton<ISystemResourcesProvider>(piattaforma);
             Geocoder.GetPositionsForAddressAsyncFunc = CercaLuogo;
         }
 
