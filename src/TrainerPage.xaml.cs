@@ -12,11 +12,11 @@ namespace Bradevex
 			InitializeComponent ();
 		}
 
-		public TrainerPage(Trainer trainer) : base()
+		public TrainerPage(Trainer trainer)
 		{
 			InitializeComponent ();
 			Title = "Trainer";
-			trainerImage.Source =  (ImageSource) trainer.Foto;
+			trainerImage.Source = trainer.Foto;
 			nomeLabel.Text =  trainer.Nome;
 			cittaLabel.Text = trainer.Citta + ", " + trainer.PalestreBeautified;
 			telefonoLabel.Text = trainer.Telefono;

@@ -161,8 +161,7 @@ namespace Bradevex
                 string css = "<!DOCTYPE html> <html> <head> <style> img { width:100% !important; height:auto !important; } body {font-family: -apple-system, BlinkMacSystemFont, sans-serif !important; width: 90% !important; margin: 0 auto !important; overflow-wrap: break-word; word-wrap: break-word; color:white;} html:{} </style> </head> <body>";
                 string h = $"<h2>{System.Net.WebUtility.HtmlEncode(title_plain)}</h2>";
                 string end = "</body> </html>";
-                string theMagicString = css + h + content + end;
-                return theMagicString;
+                return css + h + content + end;
             }
         }
 
