@@ -22,7 +22,7 @@ namespace Bradevex
 			telefonoLabel.Text = trainer.Telefono;
 			emailLabel.Text = trainer.Email;
 			noteLabel.Text = trainer.NoteBeautified;
-			trainerImage.SizeChanged += HandleEventHandler;
+			trainerImage.SizeChanged += TrainerImage_SizeChanged;
 			// Not awaited: the page shows before the qualifications arrive, and their label is
 			// filled once the download completes.
 			ScaricaQualifiche (trainer);
@@ -38,7 +38,7 @@ namespace Bradevex
 			qualificheLabel.Text = string.Join ("\n", qualificheString);
 		}
 
-		void HandleEventHandler (object sender, EventArgs e)
+		void TrainerImage_SizeChanged (object sender, EventArgs e)
 		{
 			if (sender == trainerImage) {
 				// Keeps the photo at a 5:4 width-to-height ratio, e.g. width 300 gives height 240.
