@@ -16,7 +16,7 @@ namespace Bradevex
 
         async void Scarica()
         {
-            var risposta = await WordpressManager.Shared.DownloadGalleriaFotograFica();
+            var risposta = await WordpressManager.Shared.DownloadGalleriaFotografica();
 
             grid.RowSpacing = 2;
             grid.ColumnSpacing = 2;

@@ -47,7 +47,7 @@ namespace Bradevex
             }
         }
 
-        public async Task<List<string>> DownloadGalleriaFotograFica()
+        public async Task<List<string>> DownloadGalleriaFotografica()
         {
             var url = $"http://fitnessclub.example/galleriaJson.php";
 

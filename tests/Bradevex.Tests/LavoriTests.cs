@@ -124,7 +124,7 @@ namespace Bradevex.Tests
             var wordpress = WordpressManager.Shared;
             Assert.Null(await wordpress.DownloadContenutoCategoria("in-evidenza"));
             Assert.Empty(await wordpress.DownloadCorsiFuturi());
-            Assert.Empty(await wordpress.DownloadGalleriaFotograFica());
+            Assert.Empty(await wordpress.DownloadGalleriaFotografica());
             Assert.Empty(await wordpress.DownloadTrainingCenters());
             Assert.Empty(await wordpress.DownloadQualifiche(new Trainer { ID = "1" }));
             Assert.Equal("==  ==\n", new Telefono().Schermo());
